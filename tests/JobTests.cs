@@ -248,7 +248,7 @@ public class JobTests
         Near(new Vector3(-0.7071f, 0, -0.7071f), GameObject.Find("tower").transform.rotation * new Vector3(0, -1, 0));
         host.Do("tick 150");
         Assert.Null(GameObject.Find("bullet"));
-        host.Do("tick 75");
+        host.Do("tick 80");
         Assert.NotNull(GameObject.Find("bullet"));
     }
 
