@@ -74,11 +74,13 @@ public class CameraController : MonoBehaviour
                 movY += (fac * camMoveVal.y) * Time.deltaTime;
             }
 
-            smoothedPosition.x += Mathf.Cos(movX);
-            smoothedPosition.z += Mathf.Sin(movZ);
+            // Adding smoothSpeed times the circle's point lerps towards that point, so the offset
+            // does not build up from step to step.
+            smoothedPosition.x += smoothSpeed * Mathf.Cos(movX);
+            smoothedPosition.z += smoothSpeed * Mathf.Sin(movZ);
             // The cosine keeps the vertical swing within plus or minus one unit of offsetRotate's
             // height.
-            smoothedPosition.y += Mathf.Cos(movY);
+            smoothedPosition.y += smoothSpeed * Mathf.Cos(movY);
 
             transform.position = smoothedPosition;
         }

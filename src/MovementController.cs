@@ -112,6 +112,8 @@ public class MovementController : MonoBehaviour
         {
             onTar = true;
             onGround = false;
+            // Back in tar, the sticky time left from leaving it before stops; leaving restarts it.
+            dry = true;
             playerMaterial.color = Color.black;
         } 
         else if (otherCollider.gameObject.CompareTag("Environment"))

@@ -202,15 +202,14 @@ public class JobTests
         Near(host.level.ball.transform.position + new Vector3(0, 5, -7), view.position);
         host.Do("mode");
         host.Do("tick 100");
-        // Closing an eighth of the gap each step while moving by the circle's point settles
-        // eight times that point away.
-        Near(host.level.ball.transform.position + new Vector3(8 * Mathf.Cos(-1.6f), 5 + 8 * Mathf.Cos(-1.6f), 8 * Mathf.Sin(-1.6f)), view.position);
+        // The orbit settles on the circle of radius 1 round the target's offset.
+        Near(host.level.ball.transform.position + new Vector3(Mathf.Cos(-1.6f), 5 + Mathf.Cos(-1.6f), Mathf.Sin(-1.6f)), view.position);
         host.Do("orbit 1 0");
         host.Do("tick 10");
         host.Do("orbit 0 0");
         host.Do("tick 100");
         // Ten steps of 4 times 0.02 move the orbit's angle by 0.8.
-        Near(host.level.ball.transform.position + new Vector3(8 * Mathf.Cos(-0.8f), 5 + 8 * Mathf.Cos(-1.6f), 8 * Mathf.Sin(-0.8f)), view.position);
+        Near(host.level.ball.transform.position + new Vector3(Mathf.Cos(-0.8f), 5 + Mathf.Cos(-1.6f), Mathf.Sin(-0.8f)), view.position);
         host.Do("mode");
         host.Do("scroll 1");
         host.Do("tick 200");
