@@ -43,8 +43,6 @@ public class CameraController : MonoBehaviour
 
     private void FixedUpdate()
     {
-        float camModeVal = camMode.ReadValue<float>();
-
         Vector2 camMoveVal = camMovement.ReadValue<Vector2>();
         float enableMoveVal = enableMovement.ReadValue<float>();
 

@@ -75,8 +75,6 @@ public class GameManager : MonoBehaviour
         buttonOffset = forwardButton.transform.position.y;
         // A pressed button can sink 0.14 units below its rest height.
         buttonBottom = buttonOffset - 0.14f;
-
-        GameObject go = GameObject.Find("blitz");
     }
 
     // Start is called before the first frame update
@@ -236,7 +234,6 @@ public class GameManager : MonoBehaviour
 
     public void CountCrystals(GameObject crystalInstance)
     {
-        string name = crystalInstance.name;
         crystalsCollected++;
         // Every third crystal opens the door, matching the starting counts set in Start_Level.
         if (crystalsCollected % 3 == 0)

@@ -67,7 +67,7 @@ public class MovementController : MonoBehaviour
             startTimer();
         }
         float camLockVal = camLock.ReadValue<float>();
-        Vector2 moveVal = move.ReadValue<Vector2>();;
+        Vector2 moveVal = move.ReadValue<Vector2>();
 
         // Multiplying by deltaTime keeps the push even across frame rates; 750 times a full stick
         // at 60 fps gives 12.5 per frame.
