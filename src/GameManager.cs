@@ -275,7 +275,7 @@ public class GameManager : MonoBehaviour
 
     public void ActivateBackButton()
     {
-        bBMaterial.color = new Color(0.54509807f, 0.27058825f, 0.07450981f);
+        bBMaterial.color = darkBrown;
         fBMaterial.color = lightBrown;
         lBMaterial.color = lightBrown;
         rBMaterial.color = lightBrown;
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
 
     public void ActivateLeftButton()
     {
-        lBMaterial.color = new Color(0.54509807f, 0.27058825f, 0.07450981f);
+        lBMaterial.color = darkBrown;
         fBMaterial.color = lightBrown;
         bBMaterial.color = lightBrown;
         rBMaterial.color = lightBrown;
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
 
     public void ActivateRightButton()
     {
-        rBMaterial.color = new Color(0.54509807f, 0.27058825f, 0.07450981f);
+        rBMaterial.color = darkBrown;
         lBMaterial.color = lightBrown;
         fBMaterial.color = lightBrown;
         bBMaterial.color = lightBrown;
