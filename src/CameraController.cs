@@ -30,12 +30,12 @@ public class CameraController : MonoBehaviour
         camMode.Enable();
         camMovement.Enable();
         enableMovement.Enable();
-        camMode.performed += swicthMode;
+        camMode.performed += switchMode;
     }
 
     void OnDisable()
     {
-        camMode.performed -= swicthMode;
+        camMode.performed -= switchMode;
         camMode.Disable();
         camMovement.Disable();
         enableMovement.Disable();
@@ -99,7 +99,7 @@ public class CameraController : MonoBehaviour
 
     }
 
-    private void swicthMode(InputAction.CallbackContext context)
+    private void switchMode(InputAction.CallbackContext context)
     {
         if(changeMode == true)
         {
